@@ -37,4 +37,28 @@ public class GameTests
 		}
 		Assert.False (On ("unlockAll"));
 	}
+
+	[Fact]
+	public void BrowsingShowsOnlyTheBusOnScreen ()
+	{
+		Start ("UserCash=2500");
+		int bus = 1;
+		foreach (int next in new[] { 2, 3, 4, 5, 6, 5, 4, 3, 2, 1 }) {
+			Do ("Garage " + (next > bus ? "Right" : "Left") + "ButtonClicked");
+			bus = next;
+			for (int other = 1; other <= 6; other++) {
+				Assert.Equal (other == bus, On ("Bus" + other));
+				Assert.Equal (other == bus, On ("busInfo" + other));
+			}
+			Assert.Equal (bus != 1, On ("leftButton"));
+			Assert.Equal (bus != 6, On ("rightButton"));
+			Assert.Equal (bus != 1, On ("Locked") && On ("BuyButton"));
+		}
+		Do ("Garage RightButtonClicked", "Garage RightButtonClicked");
+		Assert.Contains ("BusPriceText=\"2000coins\"", screen);
+
+		Start ("Bus3Status=1");
+		Do ("Garage RightButtonClicked", "Garage RightButtonClicked");
+		Assert.True (On ("Bus3") && On ("BusPriceText=\"\"") && !On ("Locked") && !On ("BuyButton"));
+	}
 }
