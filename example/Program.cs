@@ -56,7 +56,8 @@ public static class Program
 		}
 
 		var garage = Add<BusSelectionScriptNew> ("Garage");
-		var hidden = new[] { "BuyDialog", "NotEnoughCashDialog", "puchaseFailed" };
+		// Bus 1, on screen first, is never locked.
+		var hidden = new[] { "BuyDialog", "NotEnoughCashDialog", "puchaseFailed", "Locked", "BuyButton" };
 		foreach (var field in typeof (BusSelectionScriptNew).GetFields ().Where (f => f.FieldType == typeof (GameObject))) {
 			field.SetValue (garage, Make (field.Name, !hidden.Contains (field.Name)));
 		}

@@ -62,6 +62,7 @@ public class BusSelectionScriptNew : MonoBehaviour
 		puchaseFailed.SetActive (true);
 	}
 	public void unlockAllButtonClicked(){
+		AppStore.Buy ("unlockall", OnPurchaseComplete, OnPurchaseFailed);
 	}
 	/// <summary>
 	/// Bus 1 gets no flag because it is treated as unlocked everywhere.

@@ -7,6 +7,7 @@ using Xunit;
 
 public class GameTests
 {
+	static readonly string[] unlocked = { "Bus2Status", "Bus3Status", "Bus4Status", "Bus5Status", "Bus6Status", "Purchase" };
 	string screen;
 	readonly StringWriter log = new StringWriter ();
 
@@ -14,6 +15,7 @@ public class GameTests
 	{
 		Console.SetOut (log);
 		Advertisement.result = ShowResult.Finished;
+		AppStore.paid = false;
 	}
 
 	void Start (params string[] prefs) => screen = Program.Build (prefs);
@@ -60,5 +62,24 @@ public class GameTests
 		Start ("Bus3Status=1");
 		Do ("Garage RightButtonClicked", "Garage RightButtonClicked");
 		Assert.True (On ("Bus3") && On ("BusPriceText=\"\"") && !On ("Locked") && !On ("BuyButton"));
+	}
+
+	[Fact]
+	public void UnlockAllNeedsPayment ()
+	{
+		Start ();
+		Do ("Garage unlockAllButtonClicked");
+		Assert.True (On ("puchaseFailed") && On ("unlockAll"));
+		foreach (var key in unlocked) {
+			Assert.Equal (0, PlayerPrefs.GetInt (key));
+		}
+
+		AppStore.paid = true;
+		Start ();
+		Do ("Garage RightButtonClicked", "Garage unlockAllButtonClicked");
+		foreach (var key in unlocked) {
+			Assert.Equal (1, PlayerPrefs.GetInt (key));
+		}
+		Assert.True (!On ("unlockAll") && !On ("Locked") && !On ("BuyButton") && On ("BusPriceText=\"\""));
 	}
 }
