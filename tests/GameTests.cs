@@ -1,8 +1,10 @@
 // Each test builds the example's scene and drives it through the example's loop, as a user would.
 using System;
 using System.IO;
+using EVP;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
 using Xunit;
 
 public class GameTests
@@ -26,6 +28,8 @@ public class GameTests
 			screen = Program.Command (command);
 		}
 	}
+
+	int Interstitials => log.ToString ().Split ("Interstitial").Length - 1;
 
 	bool On (string shown) => (" " + screen + " ").Contains (" " + shown + " ");
 
@@ -81,5 +85,124 @@ public class GameTests
 			Assert.Equal (1, PlayerPrefs.GetInt (key));
 		}
 		Assert.True (!On ("unlockAll") && !On ("Locked") && !On ("BuyButton") && On ("BusPriceText=\"\""));
+	}
+
+	[Fact]
+	public void BuyingABus ()
+	{
+		Start ("UserCash=2500");
+		Do ("Garage RightButtonClicked", "Garage BuyButtonClicked");
+		Assert.True (On ("BuyDialog") && !On ("Locked") && !On ("BuyButton"));
+		Do ("Garage NoButtonClickedBuyDialog");
+		Assert.True (!On ("BuyDialog") && On ("Locked") && On ("BuyButton"));
+		Do ("Garage BuyButtonClicked", "Garage YesButtonClickedBuyDialog");
+		Assert.Equal (1, PlayerPrefs.GetInt ("Bus2Status"));
+		Assert.Equal (1500, PlayerPrefs.GetInt ("UserCash"));
+		Assert.True (!On ("BuyDialog") && On ("cashText=\"1500\""));
+
+		Start ("UserCash=999");
+		Do ("Garage RightButtonClicked", "Garage BuyButtonClicked");
+		Assert.True (On ("NotEnoughCashDialog") && !On ("BuyDialog"));
+		Do ("Garage OkButtonNotEnoughCash");
+		Assert.False (On ("NotEnoughCashDialog"));
+	}
+
+	[Fact]
+	public void ChoosingABusLoadsTheLevel ()
+	{
+		Start ("SelectedMode=2", "CurrentLevel=3");
+		Do ("Garage SelectButtonClicked", "wait 0.4");
+		Assert.Equal (1, PlayerPrefs.GetInt ("SelectedBus"));
+		Assert.True (On ("Loading=1") && Interstitials == 0);
+		Do ("wait 0.1");
+		Assert.True (Interstitials == 1 && !screen.Contains ("level="));
+		Do ("wait 1.5");
+		Assert.True (On ("level=Level3"));
+
+		Start ("SelectedMode=1", "Bus2Status=1");
+		Do ("Garage RightButtonClicked", "Garage SelectButtonClicked", "wait 2");
+		Assert.Equal (2, PlayerPrefs.GetInt ("SelectedBus"));
+		Assert.True (On ("level=CityStuntMode"));
+
+		Start ("SelectedMode=2", "UserCash=2500");
+		Do ("Garage RightButtonClicked", "Garage SelectButtonClicked", "wait 2");
+		Assert.True (On ("BuyDialog") && !screen.Contains ("level="));
+	}
+
+	[Fact]
+	public void BackLoadsModeSelection ()
+	{
+		Start ();
+		Do ("Garage BackButtonClicked");
+		Assert.True (On ("level=ModeSelection"));
+	}
+
+	[Fact]
+	public void FinishedVideoPaysFiveHundredCoins ()
+	{
+		Start ("UserCash=100");
+		Assert.True (On ("VideoButton"));
+		Do ("Garage VideoButtonClicked");
+		Assert.Equal (600, PlayerPrefs.GetInt ("UserCash"));
+		Assert.True (On ("cashText=\"600\""));
+
+		Advertisement.result = ShowResult.Skipped;
+		Do ("Garage VideoButtonClicked");
+		Assert.Equal (600, PlayerPrefs.GetInt ("UserCash"));
+
+		Advertisement.result = null;
+		Do ("Garage VideoButtonClicked");
+		Assert.False (On ("VideoButton"));
+	}
+
+	[Fact]
+	public void NitroBoost ()
+	{
+		Start ("SelectedMode=2");
+		Do ("Bus NitroButtonClickedDown1", "wait 1");
+		Assert.True (On ("Car1AfterBurner1") && On ("Car1AfterBurner2") && On ("Main Camera=80"));
+		Assert.InRange (GameObject.Find ("nitrobar").GetComponent<Image> ().fillAmount, 0.78f, 0.8f);
+		Assert.InRange (GameObject.Find ("Bus").GetComponent<Rigidbody> ().velocity.magnitude, 10f, 11f);
+		Do ("Bus NitroButtonClickedUp1", "wait 1");
+		Assert.True (!On ("Car1AfterBurner1") && !On ("Car1AfterBurner2") && On ("Main Camera=60"));
+
+		Do ("Bus OnTriggerEnter nitro");
+		Assert.True (On ("nitrobutton") && On ("nitrobar=1") && !On ("FireMobile"));
+		Assert.False (GameObject.Find ("nitro").GetComponent<MeshRenderer> ().enabled);
+		Do ("Bus OnTriggerExit nitro");
+		Assert.False (On ("nitro"));
+		Do ("Bus NitroButtonClickedDown1", "wait 5");
+		Assert.True (On ("nitrobar=0") && !On ("nitrobutton") && !On ("Car1AfterBurner1"));
+
+		Start ("SelectedMode=1");
+		Do ("Bus OnTriggerEnter nitro", "Bus OnTriggerExit nitro", "Bus NitroButtonClickedDown1", "wait 5");
+		Assert.True (On ("nitrobar=0") && On ("nitrobutton"));
+	}
+
+	[Fact]
+	public void CheckpointRecordsTheRespawnPoint ()
+	{
+		Start ();
+		CheckPointScript.x = CheckPointScript.y = CheckPointScript.z = 0;
+		Do ("Bus OnTriggerEnter stuntfailshow");
+		Assert.True (On ("checkpointpath") && CheckPointScript.x == 0);
+		Do ("Bus OnTriggerEnter checkpoint");
+		Assert.False (On ("checkpointpath"));
+		Assert.Equal ((5f, 1f, 120f), (CheckPointScript.x, CheckPointScript.y, CheckPointScript.z));
+	}
+
+	[Fact]
+	public void StuntFinishEndsTheLevelOnce ()
+	{
+		Start ();
+		Do ("Bus OnTriggerEnter nitro", "Bus OnTriggerEnter stuntfinalposition");
+		Assert.True (On ("completeText") && !On ("gameButtons") && !On ("nitrobutton") && !On ("gameComplete"));
+		Assert.Equal (-1, GameObject.Find ("Bus").GetComponent<VehicleStandardInput> ().steerInput);
+		Assert.Null (Camera.main.GetComponent<VehicleCameraController> ().target);
+		Assert.False (GameObject.Find ("stuntfailshow").GetComponent<BoxCollider> ().enabled);
+		Do ("wait 1");
+		Assert.True (On ("gameComplete") && Interstitials == 1);
+		Do ("Bus OnTriggerEnter stuntfinalposition", "wait 1");
+		Assert.Equal (1, Interstitials);
 	}
 }
