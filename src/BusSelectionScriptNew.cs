@@ -98,8 +98,9 @@ public class BusSelectionScriptNew : MonoBehaviour
 	void Update ()
 	{
 		// Runs every frame, so the arrow visibility always follows currentBus: no left arrow on
-		// bus 1 and no right arrow on bus 6.
-		if (currentBus == 1) {
+		// bus 1 and no right arrow on bus 6, and none while a buy dialog is open.
+		bool dialogOpen = BuyDialog.activeSelf || NotEnoughCashDialog.activeSelf;
+		if (currentBus == 1 || dialogOpen) {
 			leftButton.SetActive (false);
 
 		} else {
@@ -107,7 +108,7 @@ public class BusSelectionScriptNew : MonoBehaviour
 		}
 
 
-		if (currentBus == 6) {
+		if (currentBus == 6 || dialogOpen) {
 			rightButton.SetActive (false);
 
 		} else {

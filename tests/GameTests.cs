@@ -92,9 +92,9 @@ public class GameTests
 	{
 		Start ("UserCash=2500");
 		Do ("Garage RightButtonClicked", "Garage BuyButtonClicked");
-		Assert.True (On ("BuyDialog") && !On ("Locked") && !On ("BuyButton"));
+		Assert.True (On ("BuyDialog") && !On ("Locked") && !On ("BuyButton") && !On ("leftButton") && !On ("rightButton"));
 		Do ("Garage NoButtonClickedBuyDialog");
-		Assert.True (!On ("BuyDialog") && On ("Locked") && On ("BuyButton"));
+		Assert.True (!On ("BuyDialog") && On ("Locked") && On ("BuyButton") && On ("leftButton") && On ("rightButton"));
 		Do ("Garage BuyButtonClicked", "Garage YesButtonClickedBuyDialog");
 		Assert.Equal (1, PlayerPrefs.GetInt ("Bus2Status"));
 		Assert.Equal (1500, PlayerPrefs.GetInt ("UserCash"));
@@ -102,7 +102,7 @@ public class GameTests
 
 		Start ("UserCash=999");
 		Do ("Garage RightButtonClicked", "Garage BuyButtonClicked");
-		Assert.True (On ("NotEnoughCashDialog") && !On ("BuyDialog"));
+		Assert.True (On ("NotEnoughCashDialog") && !On ("BuyDialog") && !On ("leftButton") && !On ("rightButton"));
 		Do ("Garage OkButtonNotEnoughCash");
 		Assert.False (On ("NotEnoughCashDialog"));
 	}
