@@ -16,7 +16,7 @@ public class VehicleNitro : MonoBehaviour {
 	public float EndLook;
 	private bool NitroClicked;
 	public Image nitrobar;
-	private bool nitrobarimage;
+	private bool isNitroRefilling;
 	public GameObject Car1AfterBurner1;
 	public GameObject Car1AfterBurner2;
 	private EVP.VehicleCameraController MainCameraController;
@@ -44,7 +44,7 @@ public class VehicleNitro : MonoBehaviour {
 				m_rigidbody.AddRelativeForce(Vector3.forward * value, ForceMode.VelocityChange);
 			}
 		}
-		if (nitrobarimage && nitrobar.fillAmount < 1)
+		if (isNitroRefilling && nitrobar.fillAmount < 1)
 		{
 			// Refills at 35 per second while inside a pickup, so an empty bar is full within about
 			// 0.03 seconds.
@@ -124,7 +124,7 @@ public class VehicleNitro : MonoBehaviour {
 	{
 		if (other.GetComponent<Collider>().tag.Equals("nitro"))
 		{
-			nitrobarimage = true;
+			isNitroRefilling = true;
 			nitrobar.enabled = true;
 			FindObjectOfType<GameplayScript>().nitrobutton.SetActive(true);
 			if (other.gameObject.tag.Equals("nitro"))
@@ -139,7 +139,7 @@ public class VehicleNitro : MonoBehaviour {
 	{
 		if (other.gameObject.tag.Equals("nitro"))
 		{
-			nitrobarimage = false;
+			isNitroRefilling = false;
 			// Deactivating the pickup on exit keeps it from being collected again.
 			other.gameObject.SetActive(false);
 		}
